@@ -114,7 +114,7 @@ namespace UnityEngine {
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
-        public bool IsChildOf(Transform parent) {
+        internal bool IsChildOf(Transform parent) {
             for (var t = this; t != null; t = t.parent) if (t == parent) return true;
             return false;
         }
