@@ -79,17 +79,22 @@ namespace UnityEngine {
                 body.added = Vector3.zero;
                 if (body.isKinematic || body.destroyed) continue;
                 var joint = Object.FindObjectsOfType<FixedJoint>().FirstOrDefault(j => j.connectedBody == body);
-                if (joint && (a * body.mass).magnitude > joint.breakForce) {
-                    joint.gameObject.Send("OnJointBreak", (a * body.mass).magnitude);
+                var force = (a * body.mass).magnitude;
+                if (joint && force > joint.breakForce) {
+                    joint.gameObject.Send("OnJointBreak", force);
                     Object.Destroy(joint);
                 }
                 else if (joint) continue;
                 body.velocity += a * Time.deltaTime;
                 var move = body.velocity * Time.deltaTime;
                 // Only the colliders on the body's own object move with it.
+                var blocked = false;
                 foreach (var c in solid.Where(c => c.gameObject == body.gameObject))
-                    foreach (var o in solid.Where(o => o.gameObject != body.gameObject && c.Overlaps(o, move))) touching.Add((c, o));
-                if (touching.Any(t => t.Item1.gameObject == body.gameObject)) body.velocity = Vector3.zero;
+                    foreach (var o in solid.Where(o => o.gameObject != body.gameObject && c.Overlaps(o, move))) {
+                        touching.Add((c, o));
+                        blocked = true;
+                    }
+                if (blocked) body.velocity = Vector3.zero;
                 else body.transform.position += move;
             }
             foreach (var (c, o) in touching.Except(contacts).ToArray()) Tell("OnCollisionEnter", c, o);
