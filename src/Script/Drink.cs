@@ -27,7 +27,6 @@ public class Drink : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        bool nextLevelStarted = true;
         if(other.gameObject.tag == "Eat") {
             if(!drank) {
                 ((Player)myPlayer.GetComponent(typeof(Player))).Eat(drinkSound);
@@ -36,7 +35,7 @@ public class Drink : MonoBehaviour {
                 Global.Item(drinkString, -1);
                 drinkString = "YOUR GLASS";
                 Global.Item(drinkString, 1);
-                if(Global.CheckNextLevel() == nextLevelStarted) {
+                if(Global.CheckNextLevel()) {
                     ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
                 }
                 myAnimation.Play("drink");
@@ -48,7 +47,7 @@ public class Drink : MonoBehaviour {
                     ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
                     Debug.Log("You ate " + drinkString);
                     Global.Item(drinkString, -1);
-                    if(Global.CheckNextLevel() == nextLevelStarted) {
+                    if(Global.CheckNextLevel()) {
                         ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
                     }
                     UnityEngine.Object.Destroy(this.gameObject);

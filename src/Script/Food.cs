@@ -22,12 +22,11 @@ public class Food : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        bool nextLevelStarted = true;
         if(other.gameObject.tag == "Eat") {
             ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
             Debug.Log("You ate " + foodString);
             Global.Item(foodString, -1);
-            if(Global.CheckNextLevel() == nextLevelStarted) {
+            if(Global.CheckNextLevel()) {
                 ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
             }
             UnityEngine.Object.Destroy(this.gameObject);

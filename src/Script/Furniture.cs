@@ -14,12 +14,11 @@ public class Furniture : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        bool nextLevelStarted = true;
         if(( (other.gameObject.tag == "Eat") && (Global.level >= 3) )) {
             ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
             Debug.Log("You ate " + furnitureString);
             Global.Item(furnitureString, -1);
-            if(Global.CheckNextLevel() == nextLevelStarted) {
+            if(Global.CheckNextLevel()) {
                 ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
                 GameObject.FindWithTag("Music").GetComponent<AudioSource>().volume = ((float)1);
             }

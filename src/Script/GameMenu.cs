@@ -63,14 +63,13 @@ public class GameMenu : MonoBehaviour {
     
     public virtual IEnumerator Menu(TextMesh myButton) {
         yield return new WaitForSeconds(0.2f);
-        string b = myButton.text;
-        if(b == ("START")) StartCoroutine(StartGame());
-        else if(b == ("QUIT")) Global.Escape();
-        else if(b == ("Shadows - Enabled")) {
+        if(myButton.text == "START") StartCoroutine(StartGame());
+        else if(myButton.text == "QUIT") Global.Escape();
+        else if(myButton.text == "Shadows - Enabled") {
             keyLight.shadows = LightShadows.None;
             myButton.text = "Shadows - Disabled";
         }
-        else if(b == ("Shadows - Disabled")) {
+        else if(myButton.text == "Shadows - Disabled") {
             keyLight.shadows = LightShadows.Soft;
             myButton.text = "Shadows - Enabled";
         }
@@ -86,12 +85,11 @@ public class GameMenu : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        bool nextLevelStarted = true;
         if(( (other.gameObject.tag == "Eat") && (Global.level >= 2) )) {
             ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
             Debug.Log("You ate " + menuString);
             Global.Item(menuString, -1);
-            if(Global.CheckNextLevel() == nextLevelStarted) {
+            if(Global.CheckNextLevel()) {
                 ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
             }
             UnityEngine.Object.Destroy(this.gameObject);

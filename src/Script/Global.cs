@@ -39,23 +39,20 @@ public class Global : MonoBehaviour {
     public static int restaurants = 0;
     
     public static void Item(string itemName, int number) {
-        {
-            string item = itemName;
-            if(item == ("A PEA")) peas += number;
-            else if(item == ("A PIECE OF STEAK")) steaks += number;
-            else if(item == ("A POTATO")) potatoes += number;
-            else if(item == ("YOUR SODA")) drinks += number;
-            else if(item == ("YOUR SMALL PLATE")) smallPlates += number;
-            else if(item == ("YOUR PLATE")) largePlates += number;
-            else if(item == ("YOUR STEAK KNIFE")) steakKnives += number;
-            else if(item == ("YOUR KNIFE")) knives += number;
-            else if(item == ("YOUR FORK")) forks += number;
-            else if(item == ("YOUR GLASS")) glasses += number;
-            else if(item == ("A TABLE")) tables += number;
-            else if(item == ("A CHAIR")) chairs += number;
-            else if(item == ("THE MENU")) menus += number;
-            else if(item == ("THE RESTAURANT")) restaurants += number;
-        }
+        if(itemName == "A PEA") peas += number;
+        else if(itemName == "A PIECE OF STEAK") steaks += number;
+        else if(itemName == "A POTATO") potatoes += number;
+        else if(itemName == "YOUR SODA") drinks += number;
+        else if(itemName == "YOUR SMALL PLATE") smallPlates += number;
+        else if(itemName == "YOUR PLATE") largePlates += number;
+        else if(itemName == "YOUR STEAK KNIFE") steakKnives += number;
+        else if(itemName == "YOUR KNIFE") knives += number;
+        else if(itemName == "YOUR FORK") forks += number;
+        else if(itemName == "YOUR GLASS") glasses += number;
+        else if(itemName == "A TABLE") tables += number;
+        else if(itemName == "A CHAIR") chairs += number;
+        else if(itemName == "THE MENU") menus += number;
+        else if(itemName == "THE RESTAURANT") restaurants += number;
     }
     
     public static bool CheckNextLevel() {
