@@ -22,7 +22,7 @@ public class Attachment : MonoBehaviour {
     }
     
     public virtual void CreateJoint() {
-        if (((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint))) == null) {
+        if (this.gameObject.GetComponent(typeof(FixedJoint)) == null) {
             this.gameObject.AddComponent(typeof(FixedJoint));
             myFixedJoint = ((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint)));
             myFixedJoint.breakForce = breakForce;

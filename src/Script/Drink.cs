@@ -43,7 +43,7 @@ public class Drink : MonoBehaviour {
                 drank = true;
             }
             else {
-                if(( (Global.level >= 2) && !((Time.time - drinkTime) <= 3) )) {
+                if((Global.level >= 2) && (Time.time - drinkTime > 3)) {
                     ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
                     Debug.Log("You ate " + drinkString);
                     Global.Item(drinkString, -1);

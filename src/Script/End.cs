@@ -13,8 +13,8 @@ public class End : MonoBehaviour {
     public virtual void Awake() {
         myEndText.text = ("YOU FINISHED YOUR MEAL IN " + Global.timeTaken) + " SECONDS.";
         Global.Reset();
-        Invoke("PlayMusic", ((float)3));
-        Invoke("Appear", ((float)4));
+        Invoke("PlayMusic", 3);
+        Invoke("Appear", 4);
     }
     
     public virtual void Update() {

@@ -20,7 +20,7 @@ public class Furniture : MonoBehaviour {
             Global.Item(furnitureString, -1);
             if(Global.CheckNextLevel()) {
                 ((Music)GameObject.FindWithTag("Music").GetComponent(typeof(Music))).PlayMusic();
-                GameObject.FindWithTag("Music").GetComponent<AudioSource>().volume = ((float)1);
+                GameObject.FindWithTag("Music").GetComponent<AudioSource>().volume = 1;
             }
             UnityEngine.Object.Destroy(this.gameObject);
         }

@@ -27,7 +27,7 @@ public class GameMenu : MonoBehaviour {
             object button = enumerator.Current;
             if(!(button is TextMesh)) button = Boo.Lang.Runtime.RuntimeServices.Coerce(button, typeof(TextMesh));
             myButton = ((TextMesh)button);
-            if(((Collider)((Collider)myButton.GetComponent(typeof(Collider)))).Raycast(playerScript.ray, out playerScript.hit, 20)) {
+            if(((Collider)myButton.GetComponent(typeof(Collider))).Raycast(playerScript.ray, out playerScript.hit, 20)) {
                 myButton.characterSize = 0.012f;
                 UnityRuntimeServices.Update(enumerator, myButton);
                 myButton.fontStyle = FontStyle.Bold;

@@ -20,7 +20,7 @@ public class Intro : MonoBehaviour {
     
     public virtual void Update() {
         if(sceneTime > 0) Invoke("LoadScene", sceneTime);
-        if(!(Time.time <= 2)) {
+        if(Time.time > 2) {
             var a = this.GetComponent<Renderer>().material.color.a - Time.deltaTime;
             var newColor = this.GetComponent<Renderer>().material.color;
             newColor.a = a;

@@ -43,18 +43,18 @@ public class Player : MonoBehaviour {
         moveX = Input.GetAxisRaw("Horizontal");
         moveY = Input.GetAxisRaw("Vertical");
         moveZ = Convert.ToSingle(fire1) - Convert.ToSingle(fire2);
-        ray = Camera.main.ScreenPointToRay(new Vector3(((int)(Screen.width / 2)), ((int)(Screen.height / 2)), 0));
+        ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
         if(!Global.ending) {
             if(Physics.Raycast(ray, out hit, 1000, itemLayerMask) && (hit.collider.attachedRigidbody != null)) {
                 armLeft.CrossFade("idle", 0.3f);
                 armRight.CrossFade("idle", 0.3f);
                 mouth.GetComponent<Animation>().CrossFade("idle", 1);
                 target = null;
-                if(((Food)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Food)) != null) && (Global.level >= 1)) target = hit.collider.attachedRigidbody;
-                else if(((Drink)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Drink)) != null) && (Global.level >= 1)) target = hit.collider.attachedRigidbody;
-                else if(((Utensil)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Utensil)) != null) && (Global.level >= 2)) target = hit.collider.attachedRigidbody;
-                else if(((Furniture)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Furniture)) != null) && (Global.level >= 3)) target = hit.collider.attachedRigidbody;
-                else if(((GameMenu)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(GameMenu)) != null) && (Global.level >= 2)) target = hit.collider.attachedRigidbody;
+                if((hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Food)) != null) && (Global.level >= 1)) target = hit.collider.attachedRigidbody;
+                else if((hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Drink)) != null) && (Global.level >= 1)) target = hit.collider.attachedRigidbody;
+                else if((hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Utensil)) != null) && (Global.level >= 2)) target = hit.collider.attachedRigidbody;
+                else if((hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(Furniture)) != null) && (Global.level >= 3)) target = hit.collider.attachedRigidbody;
+                else if((hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(GameMenu)) != null) && (Global.level >= 2)) target = hit.collider.attachedRigidbody;
                 else {
                     armLeft.CrossFade("idle_hold", 0.3f);
                     armRight.CrossFade("idle_hold", 0.3f);
@@ -81,7 +81,7 @@ public class Player : MonoBehaviour {
     public virtual void FixedUpdate() {
         if(target) {
             if(target != lastTarget) {
-                if(!(new Vector3(moveX, moveY, moveZ).sqrMagnitude <= 0.01f)) {
+                if(new Vector3(moveX, moveY, moveZ).sqrMagnitude > 0.01f) {
                     target.velocity = Vector3.zero;
                     target.angularVelocity = Vector3.zero;
                     target.isKinematic = false;
