@@ -11,7 +11,7 @@ public class Attachment : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        if(( (other.attachedRigidbody != null) && (myFixedJoint) ) && (other.attachedRigidbody.gameObject.GetComponent("Food") != null)) {
+        if(other.attachedRigidbody != null && myFixedJoint && other.attachedRigidbody.gameObject.GetComponent("Food") != null) {
             myFixedJoint.connectedBody = other.attachedRigidbody;
         }
     }

@@ -15,7 +15,7 @@ public class Food : MonoBehaviour {
     }
     
     public virtual void OnCollisionEnter(Collision other) {
-        if(( (other.collider.gameObject.tag == "Floor") && (!hasHitFloor) ) && (!myWinFail.gameHasEnded)) {
+        if(other.collider.gameObject.tag == "Floor" && !hasHitFloor && !myWinFail.gameHasEnded) {
             Debug.Log(this.gameObject.name + " landed on the floor.");
             StartCoroutine(myWinFail.YouLose(foodString));
         }

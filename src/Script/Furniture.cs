@@ -14,7 +14,7 @@ public class Furniture : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        if(( (other.gameObject.tag == "Eat") && (Global.level >= 3) )) {
+        if(other.gameObject.tag == "Eat" && Global.level >= 3) {
             ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
             Debug.Log("You ate " + furnitureString);
             Global.Item(furnitureString, -1);

@@ -85,7 +85,7 @@ public class GameMenu : MonoBehaviour {
     }
     
     public virtual void OnTriggerEnter(Collider other) {
-        if(( (other.gameObject.tag == "Eat") && (Global.level >= 2) )) {
+        if(other.gameObject.tag == "Eat" && Global.level >= 2) {
             ((Player)myPlayer.GetComponent(typeof(Player))).Eat(eatSound);
             Debug.Log("You ate " + menuString);
             Global.Item(menuString, -1);

@@ -100,7 +100,7 @@ public class Global : MonoBehaviour {
     
     public static void Escape() {
         Reset();
-        if((Application.isWebPlayer || Application.isEditor)) {
+        if(Application.isWebPlayer || Application.isEditor) {
             SceneManager.LoadScene("world");
         }
         else {
